@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CTutorialGold : MonoBehaviour
+{   
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+
+    }
+}
