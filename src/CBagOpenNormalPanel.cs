@@ -50,7 +50,7 @@ public class CBagOpenNormalPanel : MonoBehaviour
         _itemImages[1].sprite = _itemSprites[itemRandom];
         _itemTexts[1].text = "x " + itemAmount;
 
-        CUser.user.UpItem(itemRandom, itemAmount);
+        CUser.user.UpItems(itemAmount, itemRandom, 0);
     }
     public void SetPetItemOn(int type)
     {

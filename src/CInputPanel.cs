@@ -124,10 +124,10 @@ public class CInputPanel : MonoBehaviour
             {
                 if (CUser.user.GetAmateurDone() == false)
                 {
-                    CUser.user.UpItems(15, 0);
-                    CUser.user.UpItems(15, 1);
-                    CUser.user.UpItems(15, 2);
-                    CUser.user.UpItems(15, 3);
+                    CUser.user.UpItems(15, 0, 0);
+                    CUser.user.UpItems(15, 1, 0);
+                    CUser.user.UpItems(15, 2, 0);
+                    CUser.user.UpItems(15, 3, 0);
 
                     CUser.user.SetAmateurDone();
                 }
@@ -157,10 +157,10 @@ public class CInputPanel : MonoBehaviour
                 {
                     if (CUser.user.GetTutorialDone() == false)
                     {
-                        CUser.user.UpItems(5, 0);
-                        CUser.user.UpItems(5, 1);
-                        CUser.user.UpItems(5, 2);
-                        CUser.user.UpItems(5, 3);
+                        CUser.user.UpItems(5, 0, 0);
+                        CUser.user.UpItems(5, 1, 0);
+                        CUser.user.UpItems(5, 2, 0);
+                        CUser.user.UpItems(5, 3, 0);
 
                         CUser.user.SetTutorialDone();
 

@@ -58,7 +58,7 @@ public class CBagOpenSpecialPanel : MonoBehaviour {
 		int idx = UnityEngine.Random.Range( 0, 4 );
 		_itemImages[1].sprite = _itemSprites[ idx ];
 		_itemTexts[1].text = "x " + value;
-		CUser.user.UpItem( idx, value );
+		CUser.user.UpItems( value, idx, 0 );
 	}
 
 	public void SetSecondItemOn( int type )
@@ -70,7 +70,7 @@ public class CBagOpenSpecialPanel : MonoBehaviour {
 		int idx = UnityEngine.Random.Range( 0, 4 );
 		_itemImages[2].sprite = _itemSprites[ idx ];
 		_itemTexts[2].text = "x " + value;
-		CUser.user.UpItem( idx, value );
+		CUser.user.UpItems( value, idx, 0 );
 	}
 
 	public void SetPetItemOn( int type )
