@@ -57,7 +57,11 @@ namespace Host
 
         static void Frames(int count)
         {
-            for (int i = 0; i < count && !Engine.quit; i++) Engine.RunFrame();
+            for (int i = 0; i < count && !Engine.quit; i++)
+            {
+                Engine.RunFrame();
+                World.Step();
+            }
         }
 
         void Do(string line)

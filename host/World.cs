@@ -62,14 +62,22 @@ namespace Host
             {
                 Input.touches.Add(new Touch { phase = phase, position = position });
                 Engine.RunFrame();
+                Step();
                 Image arrow = Engine.live.Where(GameHost.Shown).Select(go => go.GetComponent<Image>()).FirstOrDefault(i => i != null && i.name == "Arrow");
                 int points = Engine.live.Count(go => GameHost.Shown(go) && go.name.StartsWith("TrajectoryPoint") && go.GetComponent<Renderer>().enabled);
                 if (phase == TouchPhase.Moved && arrow != null && arrow.enabled)
                     Console.WriteLine("(aiming: arrow " + Math.Round(arrow.fillAmount * 100) + "%, " + points + " trajectory points)");
             }
+        }
+
+        /// <summary>After a frame: a player that jumped or was moved off its platform leaves it in the next physics step.</summary>
+        internal static void Step()
+        {
             GameObject player = Player();
-            if (player && standing && player.GetComponent<Rigidbody2D>().velocity.magnitude > 0)
-                Engine.contacts = () => Leave(player);
+            if (!player || !standing || Engine.contacts != null) return;
+            bool resting = (player.transform.position - standing.transform.position - new Vector3(0, 1, 0)).magnitude < 0.1f
+                && player.GetComponent<Rigidbody2D>().velocity.magnitude == 0;
+            if (!resting) Engine.contacts = () => Leave(player);
         }
 
         /// <summary>Delivers the contact that a typed line says happens, in the next physics step.</summary>
