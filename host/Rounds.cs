@@ -141,7 +141,7 @@ namespace Host
             hint._alphabets = alphabet;
             hint._itemGoldText = gold;
             hint._masks = Enumerable.Range(0, 8).Select(i => Add<Mask>("HintSlot" + i, hint.transform)).ToArray();
-            hint._images = hint._masks.Select((mask, i) => Picture("HintLetter" + i, mask.transform)).ToArray();
+            hint._images = hint._masks.Select((mask, i) => Picture("HintLetter" + i, mask.transform, "?")).ToArray();
             hint._hintButton = Press("HintBuyButton", hint.transform, hint.OnHintButtonClick);
             hint._hintText = Label("HintBuyText", hint._hintButton.transform);
             input._hintPanel = hint;

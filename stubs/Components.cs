@@ -22,7 +22,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.FrameTime;
-        public static float time => (float)Engine.now;
     }
 
     public enum KeyCode { Escape = 27, Space = 32 }
@@ -62,7 +61,7 @@ namespace UnityEngine
         public static int height => 720;
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable }
 
     public static class Application
     {

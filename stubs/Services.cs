@@ -149,7 +149,7 @@ namespace GooglePlayGames
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { BottomLeft }
 
     public class AdSize
     {

@@ -68,7 +68,7 @@ public class RoundTests
         PlayUntil(game, g => g.Screen.Contains("GetItemPanel"));
         string letter = game.Screen.Split('\n').First(l => l.Contains("CardLetter [")).Trim().Substring(12, 1);
         Assert.Contains(letter, game.Word);
-        Assert.Contains("Letter0 [" + letter + "]", game.Screen);
+        Assert.Matches(@"Letter\d \[" + letter + @"\]", game.Screen);
         PlayUntilKeyboards(game, 1);
         int gold = game.Number("GoldCount");
         Assert.True(gold > 0 && gold % 20 == 0, "gold " + gold);
@@ -123,6 +123,8 @@ public class RoundTests
         PlayUntilKeyboards(game, 2, gold: false);
         game.Do("click InputButton", "click HintButton");
         Assert.Equal("GET HINT | 100 G", game.Line("HintBuyText"));
+        Assert.Contains("HintLetter" + (game.Word.Length - 1) + " [?]", game.Screen);
+        Assert.DoesNotContain("HintLetter" + game.Word.Length, game.Screen);
         game.Do("click HintBuyButton");
         Assert.Contains("HintLetter0 [" + game.Word[0] + "]", game.Screen);
         Assert.DoesNotContain("HintBuyButton", game.Line("buttons"));
@@ -139,7 +141,7 @@ public class RoundTests
         using var game = Start(save: s => s.gold = 99);
         PlayUntilKeyboards(game, 1, gold: false);
         game.Do("click InputButton", "click HintButton", "click HintBuyButton");
-        Assert.DoesNotContain("HintLetter0", game.Screen);
+        Assert.Contains("HintLetter0 [?]", game.Screen);
         Assert.Equal(99, game.Save.gold);
     }
 }
