@@ -130,8 +130,7 @@ namespace Host
             menu._itemImages = new Image[4];
             for (int i = 0; i < 4; i++)
             {
-                int idx = i;
-                Button button = Press(itemButtons[i] + "Button", ui, () => menu.OnEquipItemButtonClick(idx));
+                Button button = Press(itemButtons[i] + "Button", ui, On(menu, "OnEquipItemButtonClick", i));
                 menu._buttonItemImages[i] = button.GetComponent<Image>();
                 menu._buttonItemImages[i].sprite = Art(Items[i]);
                 menu._itemImages[i] = Picture(itemButtons[i] + "Equipped", ui, Items[i] + " equipped");
@@ -230,18 +229,13 @@ namespace Host
             pets._topTextSprites = Blanks(3);
             pets._requirementsText = Label("PetRequirementsText", panel);
             string[] groups = { "NewbiePetsButton", "AmateurPetsButton", "ProfessionalPetsButton" };
-            for (int i = 0; i < 3; i++)
-            {
-                int idx = i;
-                Press(groups[i], panel, () => pets.OnChangeButtonClick(idx));
-            }
+            for (int i = 0; i < 3; i++) Press(groups[i], panel, On(pets, "OnChangeButtonClick", i));
             pets._petImages = new CPetImage[9];
             for (int i = 0; i < 9; i++)
             {
-                int idx = i;
                 var pet = pets._petImages[i] = Add<CPetImage>("Pet" + i, panel);
                 pet._index = i;
-                pet._petImage = Press("Pet" + i + "Button", pet.transform, () => pets.OnPetButtonClick(idx)).GetComponent<Image>();
+                pet._petImage = Press("Pet" + i + "Button", pet.transform, On(pets, "OnPetButtonClick", i)).GetComponent<Image>();
                 pet._nameText = Label("Pet" + i + "Name", pet.transform);
                 pet._skillText = Label("Pet" + i + "Skill", pet.transform);
                 pet._ablePetSprite = Arts("equipped", "equipped", "equipped");
@@ -262,11 +256,7 @@ namespace Host
                 .Select((tab, i) => (RectTransform)Node(tab, shop._scrollRect.transform, i == 0).transform).ToArray();
             shop._scrollRect.content = shop._rectTransforms[0];
             string[] tabButtons = { "PackagesButton", "ItemsButton", "GoldButton" };
-            for (int i = 0; i < 3; i++)
-            {
-                int idx = i;
-                Press(tabButtons[i], panel, () => shop.OnItemButtonClick(idx));
-            }
+            for (int i = 0; i < 3; i++) Press(tabButtons[i], panel, On(shop, "OnItemButtonClick", i));
             Press("ShopBackButton", panel, back.OnShopPanelBackButtonClick);
             var store = Add<CPurchaseManager>("PurchaseManager", ui);
             store._menuManager = menu;
@@ -338,8 +328,7 @@ namespace Host
             comics._cartoonPanel = new GameObject[5];
             for (int i = 0; i < 5; i++)
             {
-                int idx = i;
-                Button button = Press("Comic" + i + "Button", comics.transform, () => comics.OnCartoonButtonClick(idx));
+                Button button = Press("Comic" + i + "Button", comics.transform, On(comics, "OnCartoonButtonClick", i));
                 comics._lockImages[i] = Node("Comic" + i + "Lock", button.transform);
                 comics._cartoonPanel[i] = Node("Comic" + i + "Panel", comics.transform);
                 Picture("ComicPage", comics._cartoonPanel[i].transform, "comic " + i);
@@ -373,23 +362,23 @@ namespace Host
             second._anim = second.gameObject.AddComponent<Animator>();
             second._anim.events["Open"] = new[] { "OnOpenAnimationSpriteChange", "OnOpenAnimationDone" };
 
-            var special = Add<CBagOpenSpecialPanel>("BagSpecialPanel", panel);
-            open._specialPanel = special.gameObject;
-            special._bagOpenPanel = open;
-            special._effectSounds = effects;
-            special._itemSprites = Arts(Items);
-            special._itemImages = Enumerable.Range(0, 4).Select(i => Picture("SpecialRewardImage" + i, special.transform, i == 0 ? "gold" : null)).ToArray();
-            special._itemTexts = Enumerable.Range(0, 4).Select(i => Label("SpecialRewardText" + i, special.transform)).ToArray();
-            Press("SpecialOKButton", special.transform, special.OnOKButtonClick);
-
-            var normal = Add<CBagOpenNormalPanel>("BagNormalPanel", panel);
-            open._normalPanel = normal.gameObject;
-            normal._bagOpenPanel = open;
-            normal._effectSounds = effects;
-            normal._itemSprites = Arts(Items);
-            normal._itemImages = Enumerable.Range(0, 3).Select(i => Picture("NormalRewardImage" + i, normal.transform, i == 0 ? "gold" : null)).ToArray();
-            normal._itemTexts = Enumerable.Range(0, 3).Select(i => Label("NormalRewardText" + i, normal.transform)).ToArray();
-            Press("NormalOKButton", normal.transform, normal.OnOKButtonClick);
+            // the reward panels: gold, then items, then a pet
+            GameObject Rewards<T>(string kind, int count) where T : Component
+            {
+                T rewards = Add<T>("Bag" + kind + "Panel", panel);
+                Wire(rewards, new
+                {
+                    _bagOpenPanel = open,
+                    _effectSounds = effects,
+                    _itemSprites = Arts(Items),
+                    _itemImages = Enumerable.Range(0, count).Select(i => Picture(kind + "RewardImage" + i, rewards.transform, i == 0 ? "gold" : null)).ToArray(),
+                    _itemTexts = Enumerable.Range(0, count).Select(i => Label(kind + "RewardText" + i, rewards.transform)).ToArray(),
+                });
+                Press(kind + "OKButton", rewards.transform, On(rewards, "OnOKButtonClick"));
+                return rewards.gameObject;
+            }
+            open._specialPanel = Rewards<CBagOpenSpecialPanel>("Special", 4);
+            open._normalPanel = Rewards<CBagOpenNormalPanel>("Normal", 3);
 
             var bags = Add<CBagPanel>("Bags", ui);
             bags._bags = new CBag[6];
