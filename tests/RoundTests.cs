@@ -116,6 +116,21 @@ public class RoundTests
         Assert.Equal((gold, 6), (game.Save.gold, game.Save.bagCount));
     }
 
+    [Theory]
+    [InlineData("Amateur")]
+    [InlineData("Professional")]
+    public void TheFirstClearOfAmateurGivesItemsForNoGoldAndOfProfessionalAUniquePet(string mode)
+    {
+        using var game = Start(mode, s => (s.gold, s.isAmateurDone, s.isAmateurMasterDone, s.isProfessionalMasterDone) = (500, mode != "Amateur", true, true));
+        PlayUntilKeyboards(game, 1, gold: false);
+        game.Do("click InputButton", "type " + game.Word, "click DoneButton");
+        CSave save = game.Save;
+        if (mode == "Amateur")
+            Assert.Equal((15, 15, 500, true), (save.goldItem, save.colorItem, save.gold, save.isAmateurDone));
+        else
+            Assert.Equal((true, 1, true), (save.hardPet[6].isHave, save.hardPet.Count(p => p.isHave), save.isProfessionalDone));
+    }
+
     [Fact]
     public void HintsSellTheWordsLettersInOrderForRisingGold()
     {

@@ -26,8 +26,12 @@ static class Rounds
     public static int Colour(string platform) => int.Parse(Regex.Match(platform, @"^\d+c(\d)").Groups[1].Value);
     static bool Normal(string platform) => Regex.IsMatch(platform, @"^\d+~?(\+|$)");
 
-    /// <summary>Lands on the farthest normal platform, which builds more of them.</summary>
-    public static void Advance(Game game) => game.Do("land " + Index(game.Platforms.Last(Normal)));
+    /// <summary>Lands on the farthest normal platform the player is not on, which builds more of them.</summary>
+    public static void Advance(Game game)
+    {
+        string on = Regex.Match(game.Line("player"), @"on platform (\d+)").Groups[1].Value;
+        game.Do("land " + Index(game.Platforms.Where(Normal).Last(p => Index(p).ToString() != on)));
+    }
 
     /// <summary>Picks up the items on the platforms shown: every one, or letters and keyboards only.</summary>
     public static void PickAll(Game game, bool gold = true)
@@ -35,7 +39,11 @@ static class Rounds
         string[] shown = game.Platforms;
         foreach (string platform in shown.Where(p => p.Contains("+letter") || p.Contains("+keyboard") || (gold && p.Contains('+'))))
             if (shown.Count(other => Name(other) == Name(platform)) == 1)
+            {
                 game.Do("pick " + Name(platform));
+                // the floating enemy attacks a player who stays on one platform
+                if (game.Line("floating enemy") != null) Advance(game);
+            }
     }
 
     /// <summary>Goes on, picking up everything, until the screen shows what is wanted.</summary>
