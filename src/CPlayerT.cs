@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 // The tutorial's player: what CPlayer does in a round, bound to CGameManagerT, CGroundGeneratorT
 // and CFollowCameraT. The tutorial has no ground generation, floating enemy or distance awards.
-// Its colour is kept in CPlayer.currSpriteIdx, which the grounds read.
+// Its colour and dead state are CPlayer's, which the grounds read.
 public class CPlayerT : MonoBehaviour {
     public float _sensitivityRot;
     public Image _spinnerImage;
@@ -28,7 +28,8 @@ public class CPlayerT : MonoBehaviour {
     private bool isGround;
     private bool isJump;
     private bool isPressed;
-    public static bool isDead;
+    // One dead state with CPlayer's, which the grounds read.
+    public static bool isDead { get { return CPlayer.isDead; } set { CPlayer.isDead = value; } }
     public Sprite[] Sprite_0;
     public Sprite[] Sprite_1;
     public Sprite[] Sprite_2;

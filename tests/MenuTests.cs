@@ -32,6 +32,7 @@ public class MenuTests
     public void RemovedAdsShowNoBanner()
     {
         using var game = Menu(s => s.didBuyRemoveAd = true);
+        Assert.Contains("== Menu ==", game.Screen);
         Assert.DoesNotContain("banner", game.Screen);
     }
 

@@ -69,10 +69,13 @@ public class RoundTests
         string letter = game.Screen.Split('\n').First(l => l.Contains("CardLetter [")).Trim().Substring(12, 1);
         Assert.Contains(letter, game.Word);
         Assert.Matches(@"Letter\d \[" + letter + @"\]", game.Screen);
-        PlayUntilKeyboards(game, 1);
+        PlayUntil(game, g => g.Platforms.Count(p => p.Contains("+gold")) > 1, gold: false);
+        string coin = game.Platforms.First(p => p.Contains("+gold") && game.Platforms.Count(q => Name(q) == Name(p)) == 1);
         int gold = game.Number("GoldCount");
-        Assert.True(gold > 0 && gold % 20 == 0, "gold " + gold);
-        Assert.Equal(gold, game.Save.gold);
+        game.Do("pick " + Name(coin));
+        Assert.Contains(game.Number("GoldCount") - gold, new[] { 20, 60, 200 });
+        Assert.Equal(game.Number("GoldCount"), game.Save.gold);
+        PlayUntilKeyboards(game, 1, gold: false);
     }
 
     [Fact]

@@ -29,6 +29,9 @@ public class TutorialTests
         Assert.Equal(("50", "2"), (game.Line("GoldCount"), game.Line("ScoreText")));
         game.Do("fall");
         Assert.Equal("in the air, colour 0, at (3.0, 0.6)", game.Line("player"));
+        game.Do("land 4");
+        Assert.Equal("in the air, colour 0, at (3.0, 0.6)", game.Line("player"));
+        Assert.DoesNotContain("4c1", game.Line("platforms"));
         Finish(game);
         Assert.Contains("WonBag [bag ", game.Screen);
         Assert.Equal((5, 1, true), (game.Save.colorItem, game.Save.bagCount, game.Save.isTutorialDone));
