@@ -133,11 +133,14 @@ namespace Host
 
         static bool Locked(Transform t) => t.children.Any(c => Shown(c.gameObject) && c.name.EndsWith("Lock"));
 
+        /// <summary>A button can be pressed when it is enabled, interactable and under no shown lock.</summary>
+        static bool Pressable(Button b) => b != null && b.enabled && b.interactable && !Locked(b.transform);
+
         /// <summary>Presses a button as the scene wires it: down for a frame, then up, which clicks.</summary>
         static bool Click(string name)
         {
             Button button = Engine.live.Where(go => Shown(go) && go.name == name).Select(go => go.GetComponent<Button>())
-                .FirstOrDefault(b => b != null && b.enabled && b.interactable && !Locked(b.transform));
+                .FirstOrDefault(Pressable);
             if (button == null)
             {
                 Console.WriteLine("(no button " + name + " to press)");
@@ -190,7 +193,7 @@ namespace Host
                     if (c is Image image && image.enabled && !string.IsNullOrEmpty(image.sprite?.name))
                         text.Append("  " + go.name + " [" + image.sprite.name + "]" + (image.fillAmount < 1 ? " " + Math.Round(image.fillAmount * 100) + "%" : "") + "\n");
                 }
-            Names("buttons", go => go.GetComponent<Button>() is Button b && b.enabled && b.interactable && !Locked(go.transform));
+            Names("buttons", go => Pressable(go.GetComponent<Button>()));
             CBgmSounds music = shown.Select(go => go.GetComponent<CBgmSounds>()).FirstOrDefault(m => m != null);
             if (music != null) text.Append("music: " + (music._audioSource.isPlaying && music._audioSource.volume > 0 ? "playing" : "off") + "\n");
             World.Print(text);

@@ -18,6 +18,7 @@ namespace Host
         static GameObject standing;
 
         static GameObject Player() => GameObject.FindGameObjectWithTag("PLAYER");
+        static T[] All<T>() => Engine.live.Where(GameHost.Shown).Select(go => go.GetComponent<T>()).Where(c => c != null).ToArray();
         static Collider2D Box(GameObject go) => go.GetComponent<Collider2D>();
         static bool Dead(GameObject player) => player.GetComponent<CPlayerT>() != null ? CPlayerT.isDead : CPlayer.isDead;
 
@@ -72,9 +73,10 @@ namespace Host
                 Input.touches.Add(new Touch { phase = phase, position = position });
                 Engine.RunFrame();
                 Step();
-                Image arrow = Engine.live.Where(GameHost.Shown).Select(go => go.GetComponent<Image>()).FirstOrDefault(i => i != null && i.name == "Arrow");
+                if (phase != TouchPhase.Moved) continue;
+                Image arrow = All<Image>().FirstOrDefault(i => i.name == "Arrow" && i.enabled);
                 int points = Engine.live.Count(go => GameHost.Shown(go) && go.name.StartsWith("TrajectoryPoint") && go.GetComponent<Renderer>().enabled);
-                if (phase == TouchPhase.Moved && arrow != null && arrow.enabled)
+                if (arrow != null)
                     Console.WriteLine("(aiming: arrow " + Math.Round(arrow.fillAmount * 100) + "%, " + points + " trajectory points)");
             }
         }
@@ -82,8 +84,9 @@ namespace Host
         /// <summary>After a frame: a player that jumped or was moved off its platform leaves it in the next physics step.</summary>
         internal static void Step()
         {
+            if (!standing || Engine.contacts != null) return;
             GameObject player = Player();
-            if (!player || !standing || Engine.contacts != null) return;
+            if (!player) return;
             bool resting = (player.transform.position - standing.transform.position - new Vector3(0, 1, 0)).magnitude < 0.1f
                 && player.GetComponent<Rigidbody2D>().velocity.magnitude == 0;
             if (!resting) Engine.contacts = () => Leave(player);
@@ -160,13 +163,11 @@ namespace Host
             }
             var row = Platforms().Concat(Engine.live.Where(go => GameHost.Shown(go) && go.tag == "ENEMY")).OrderBy(go => go.transform.position.x);
             text.Append("platforms: " + string.Join(" ", row.Select(Token)) + "\n");
-            foreach (CFloatingEnemy enemy in Engine.live.Where(GameHost.Shown).Select(go => go.GetComponent<CFloatingEnemy>()).Where(e => e != null))
+            foreach (CFloatingEnemy enemy in All<CFloatingEnemy>())
                 text.Append("floating enemy: " + enemy._enemy.state + " at " + enemy.transform.position + "\n");
-            T[] All<T>() => Engine.live.Where(GameHost.Shown).Select(go => go.GetComponent<T>()).Where(c => c != null).ToArray();
             CPet pet = All<CPet>().FirstOrDefault();
             if (pet != null) text.Append("pet: at " + pet.transform.position + "\n");
-            CPlayerFollowPos[] tiles = All<CPlayerFollowPos>();
-            if (tiles.Length == 0) return;
+            if (All<CPlayerFollowPos>().Length == 0) return;
             GameObject[] tile = Engine.live.Where(go => GameHost.Shown(go) && go.name == "BackgroundTile(Clone)").ToArray();
             CStartGround start = All<CStartGround>().FirstOrDefault();
             text.Append("scenery: " + tile.Length + " background tiles from x " + tile.Min(t => t.transform.position.x) + " to " + tile.Max(t => t.transform.position.x)

@@ -20,19 +20,18 @@ public sealed class Game : IDisposable
     /// <summary>What the last line printed: the services' output and the screen.</summary>
     public string Screen { get; private set; }
 
+    string PrefsFile => Path.Combine(data, "prefs.json");
+
     public Game(Action<CSave> save = null)
     {
-        host = new Host.GameHost(data);
-        Screen = host.Start();
+        Restart();
         if (save == null) return;
-        string prefsFile = Path.Combine(data, "prefs.json");
-        JObject prefs = JObject.Parse(File.ReadAllText(prefsFile));
+        JObject prefs = JObject.Parse(File.ReadAllText(PrefsFile));
         var record = JsonConvert.DeserializeObject<CSave>((string)prefs["PLAYER_DATA"]);
         save(record);
         prefs["PLAYER_DATA"] = JsonConvert.SerializeObject(record);
-        File.WriteAllText(prefsFile, prefs.ToString());
-        host = new Host.GameHost(data);
-        Screen = host.Start();
+        File.WriteAllText(PrefsFile, prefs.ToString());
+        Restart();
     }
 
     /// <summary>Starts again on the same save, as a player who closed the game.</summary>
@@ -61,7 +60,7 @@ public sealed class Game : IDisposable
     /// <summary>The round's word, as the game logs it.</summary>
     public string Word => File.ReadAllLines(Path.Combine(data, "Player.log")).Last(l => l.StartsWith("W O R D : ")).Substring(10);
 
-    public CSave Save => JsonConvert.DeserializeObject<CSave>((string)JObject.Parse(File.ReadAllText(Path.Combine(data, "prefs.json")))["PLAYER_DATA"]);
+    public CSave Save => JsonConvert.DeserializeObject<CSave>((string)JObject.Parse(File.ReadAllText(PrefsFile))["PLAYER_DATA"]);
 
     public void Dispose()
     {
