@@ -27,14 +27,7 @@ namespace Host
         static Component[] Items(GameObject ground) => Engine.Tree(ground.transform).Where(t => GameHost.Shown(t.gameObject) && Box(t.gameObject)?.enabled == true)
             .Select(t => (Component)t.GetComponent<CItem>() ?? t.GetComponent<CItemT>()).Where(item => item != null).ToArray();
 
-        /// <summary>Platform N, the normal one where a special one shares its number; NcK is the one of colour K.</summary>
-        static GameObject Platform(string arg)
-        {
-            string[] parts = arg.Split('c');
-            return Platforms().Where(ground => Index(ground).ToString() == parts[0])
-                .Where(ground => parts.Length == 1 || ground.GetComponent<CGroundSpecial>()?.type.ToString() == parts[1])
-                .OrderBy(ground => ground.GetComponent<CGroundSpecial>() != null).FirstOrDefault();
-        }
+        static GameObject Platform(string arg) => Platforms().FirstOrDefault(ground => Index(ground).ToString() == arg);
 
         /// <summary>A new round starts with the player standing on its first platform.</summary>
         internal static void Begin()

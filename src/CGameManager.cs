@@ -440,6 +440,8 @@ public class CGameManager : MonoBehaviour {
 			_player.ChangeRabbit(t);
 		}
 
+		_floatingEnemyManager.PlayerContinue();
+
 		_useItemPanel.SetActive(false);
 		_usePetPanel.SetActive(false);
 	}

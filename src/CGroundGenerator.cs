@@ -120,6 +120,7 @@ public class CGroundGenerator : MonoBehaviour {
                 int tempItemIdx = 0;
 
                 this.GenerateSpecialGround(0, this.idx, false);
+                this.idx++;
 
                 yield return null;
             for (int i = 0; i < this.groundIdx.Count; i++) {
@@ -272,6 +273,7 @@ public class CGroundGenerator : MonoBehaviour {
                     int tempItemIdx = 0;
 
                     this.GenerateSpecialGround(0, this.idx, false);
+                    this.idx++;
 
                     for (int i = 0; i < this.groundIdx.Count; i++) {
                         switch (this.groundIdx[i]) {

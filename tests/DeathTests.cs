@@ -39,10 +39,18 @@ public class DeathTests
         using var game = Start(death == "enemy" ? "Amateur" : "Newbie", s => s.colorItem = s.policeItem = 1, item);
         if (death == "fall") game.Do("fall");
         else if (death == "enemy") game.Do("land 1", "wait 6");
-        else game.Do("land " + Name(game.Platforms[1..].First(p => p.Contains('c') && Colour(p) != 0)));
+        else game.Do("land " + Index(game.Platforms[1..].First(p => p.Contains('c') && Colour(p) != 0)));
         game.Do("wait 2");
         Assert.Equal(saved, game.Screen.Contains("UsedItemImage [" + item.ToLower() + " item]"));
         Assert.Equal(!saved, game.Line("open").Contains("GameoverPanel"));
+    }
+
+    [Fact]
+    public void AfterTheItemSavesFromTheFloatingEnemyItFollowsThePlayerAndAttacksAgain()
+    {
+        using var game = Start("Amateur", s => s.policeItem = 1, "Police");
+        game.Do("land 1", "wait 8", "click UseItemOKButton", "land 2", "wait 6");
+        Assert.Equal(("down", "LetterPanel, GameoverPanel, DamnitPanel"), (game.Line("player").Split(',')[0], game.Line("open")));
     }
 
     [Fact]

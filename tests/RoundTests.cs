@@ -48,7 +48,7 @@ public class RoundTests
         Assert.True(Index(game.Platforms.Last()) > last);
 
         string special = game.Platforms.First(p => p.Contains('c') && Colour(p) != 0);
-        game.Do("land " + Name(special), "wait 1.5");
+        game.Do("land " + Index(special), "wait 1.5");
         Assert.Contains("GameoverPanel, DamnitPanel", game.Line("open"));
         Assert.Equal("1", game.Line("GameoverDistance"));
     }
@@ -62,6 +62,16 @@ public class RoundTests
     }
 
     [Fact]
+    public void EachPlatformHasANumberOfItsOwn()
+    {
+        using var game = Start("Amateur");
+        for (int i = 0; i < 24; i++) Advance(game);
+        int[] numbers = game.Platforms.Where(p => char.IsDigit(p[0])).Select(Index).ToArray();
+        Assert.True(numbers.Max() > 60);
+        Assert.Equal(numbers.Distinct(), numbers);
+    }
+
+    [Fact]
     public void PickUpsFillLetterSlotsGiveGuessesAndAddGoldDoubledByTheGoldItem()
     {
         using var game = Start(save: s => s.goldItem = 1, equip: "Gold");
@@ -70,9 +80,9 @@ public class RoundTests
         Assert.Contains(letter, game.Word);
         Assert.Matches(@"Letter\d \[" + letter + @"\]", game.Screen);
         PlayUntil(game, g => g.Platforms.Count(p => p.Contains("+gold")) > 1, gold: false);
-        string coin = game.Platforms.First(p => p.Contains("+gold") && game.Platforms.Count(q => Name(q) == Name(p)) == 1);
+        string coin = game.Platforms.First(p => p.Contains("+gold"));
         int gold = game.Number("GoldCount");
-        game.Do("pick " + Name(coin));
+        game.Do("pick " + Index(coin));
         Assert.Contains(game.Number("GoldCount") - gold, new[] { 20, 60, 200 });
         Assert.Equal(game.Number("GoldCount"), game.Save.gold);
         PlayUntilKeyboards(game, 1, gold: false);

@@ -21,8 +21,6 @@ static class Rounds
     }
 
     public static int Index(string platform) => int.Parse(Regex.Match(platform, @"^\d+").Value);
-    /// <summary>What `land` and `pick` take: the number, and the colour of a special platform.</summary>
-    public static string Name(string platform) => Regex.Match(platform, @"^\d+(c\d)?").Value;
     public static int Colour(string platform) => int.Parse(Regex.Match(platform, @"^\d+c(\d)").Groups[1].Value);
     static bool Normal(string platform) => Regex.IsMatch(platform, @"^\d+~?(\+|$)");
 
@@ -38,12 +36,11 @@ static class Rounds
     {
         string[] shown = game.Platforms;
         foreach (string platform in shown.Where(p => p.Contains("+letter") || p.Contains("+keyboard") || (gold && p.Contains('+'))))
-            if (shown.Count(other => Name(other) == Name(platform)) == 1)
-            {
-                game.Do("pick " + Name(platform));
-                // the floating enemy attacks a player who stays on one platform
-                if (game.Line("floating enemy") != null) Advance(game);
-            }
+        {
+            game.Do("pick " + Index(platform));
+            // the floating enemy attacks a player who stays on one platform
+            if (game.Line("floating enemy") != null) Advance(game);
+        }
     }
 
     /// <summary>Goes on, picking up everything, until the screen shows what is wanted.</summary>
