@@ -34,8 +34,7 @@ static class Rounds
     /// <summary>Picks up the items on the platforms shown: every one, or letters and keyboards only.</summary>
     public static void PickAll(Game game, bool gold = true)
     {
-        string[] shown = game.Platforms;
-        foreach (string platform in shown.Where(p => p.Contains("+letter") || p.Contains("+keyboard") || (gold && p.Contains('+'))))
+        foreach (string platform in game.Platforms.Where(p => p.Contains("+letter") || p.Contains("+keyboard") || (gold && p.Contains('+'))))
         {
             game.Do("pick " + Index(platform));
             // the floating enemy attacks a player who stays on one platform
