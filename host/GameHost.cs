@@ -80,6 +80,7 @@ namespace Host
                     return;
                 case "tap":
                     Input.fire1 = true;
+                    World.Drag(0, 0, quick: true);
                     break;
                 case "key":
                     Input.keys.Add(arg.ToLowerInvariant());

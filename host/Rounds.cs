@@ -114,6 +114,7 @@ namespace Host
             letters._nativeShare = letters.gameObject.AddComponent<NativeShareNoImage>();
             CPointerListener helpPointer = Pointer("HelpButton", letters.OnHelpButtonClick);
             var share = letters.gameObject.AddComponent<NativeShare>();
+            Wire(share, new { subject = "Word Jump", ShareMessage = "Jump with me and find the hidden word!", url = "https://example.com/word-jump" });
             Press("ShareButton", letters.transform, share.Share);
             var card = Add<CGetItemPanel>("GetItemPanel", letters.transform);
             letters._getItemPanel = card.gameObject;

@@ -57,12 +57,13 @@ namespace Host
             Engine.Send(ground, "OnCollisionExit2D", new Collision2D(Box(player)));
         }
 
-        /// <summary>Touch down at the screen's centre, move by (dx, dy) pixels, release.</summary>
-        internal static void Drag(float dx, float dy)
+        /// <summary>Touch down at the screen's centre, move by (dx, dy) pixels, release; a quick touch is released the frame after it began.</summary>
+        internal static void Drag(float dx, float dy, bool quick = false)
         {
             var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
             foreach (var (phase, position) in new[] { (TouchPhase.Began, centre), (TouchPhase.Moved, centre + new Vector2(dx, dy)), (TouchPhase.Ended, centre + new Vector2(dx, dy)) })
             {
+                if (quick && phase == TouchPhase.Moved) continue;
                 Input.touches.Add(new Touch { phase = phase, position = position });
                 Engine.RunFrame();
                 Step();
@@ -157,7 +158,7 @@ namespace Host
             var row = Platforms().Concat(Engine.live.Where(go => GameHost.Shown(go) && go.tag == "ENEMY")).OrderBy(go => go.transform.position.x);
             text.Append("platforms: " + string.Join(" ", row.Select(Token)) + "\n");
             foreach (CFloatingEnemy enemy in All<CFloatingEnemy>())
-                text.Append("floating enemy: " + enemy._enemy.state + " at " + enemy.transform.position + "\n");
+                text.Append("floating enemy: " + enemy._enemy.state + " at " + enemy.transform.position + (enemy._audioSource.isPlaying ? ", its sound playing" : "") + "\n");
             CPet pet = All<CPet>().FirstOrDefault();
             if (pet != null) text.Append("pet: at " + pet.transform.position + "\n");
             if (All<CPlayerFollowPos>().Length == 0) return;

@@ -85,6 +85,10 @@ public class CFloatingEnemy : MonoBehaviour
 				_audioSource.volume = distance;
 			}
 		}
+		else
+		{
+			_audioSource.Stop();
+		}
 	}
 
     public void MoveToTarget(GameObject targetObjChild, GameObject targetObj)

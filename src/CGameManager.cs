@@ -272,6 +272,7 @@ public class CGameManager : MonoBehaviour {
 		_floatingEnemyManager.PlayerContinue();
 
 		_gameoverPanel.SetActive(false);
+		StartCoroutine("TimeCoroutine");
 
 	}
 
@@ -361,6 +362,7 @@ public class CGameManager : MonoBehaviour {
 			_googlePlayManager.ReportScoreProfessional(pastIdx);
 		}
 
+		StopCoroutine("TimeCoroutine");
 		StartCoroutine("DamnitCoroutine");
 
 	}

@@ -69,7 +69,7 @@ public class CGround : MonoBehaviour {
     /// </summary>
     /// <param name="percent"></param>
     public void SetItem(int percent) {
-        UnityEngine.Random.InitState(DateTime.Now.Millisecond);
+        UnityEngine.Random.InitState(DateTime.Now.Millisecond + groundIdx);
         int random = UnityEngine.Random.Range(0, 10000);
 
         random %= 100;

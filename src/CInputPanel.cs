@@ -173,6 +173,7 @@ public class CInputPanel : MonoBehaviour
                         correctPanel.SetScores();
                     }
 
+                    _typePanel.SetActive(false);
                     return;
                 }
                 correctPanel.SetBagImage(GetRandomBag());

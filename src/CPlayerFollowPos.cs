@@ -17,8 +17,8 @@ public class CPlayerFollowPos : MonoBehaviour {
         MakeBackground();
     }
     void Update() {
-        tempx = (int)(transform.position.x / 7.5f);
-        tempy = (int)(transform.position.y / 7.5f);
+        tempx = Mathf.FloorToInt(transform.position.x / 7.5f);
+        tempy = Mathf.FloorToInt(transform.position.y / 7.5f);
         if (tempx != xIdx) {
             xIdx = tempx;
             MakeBackground();

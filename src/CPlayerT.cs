@@ -96,6 +96,7 @@ public class CPlayerT : MonoBehaviour {
         if (Input.touchCount > 0 && isGround == true) {
             if (Input.GetTouch(0).phase == TouchPhase.Began) {
                 isPressed = true;
+                _force = Vector2.zero;
                 StopCoroutine("LandingCoroutine");
                 playerState = 1;
                 SpriteChange(playerState);

@@ -18,7 +18,7 @@ public class CUnityAdsManager : MonoBehaviour
         {
             if (!Advertisement.isInitialized)
             {
-                Advertisement.Initialize(gameId, false);
+                Advertisement.Initialize(gameId, _testMode);
             }
         }
     }

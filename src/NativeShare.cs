@@ -47,6 +47,7 @@ public class NativeShare : MonoBehaviour {
 
         Texture2D screenTexture = new Texture2D(50, 50, TextureFormat.RGB24, true);
         screenTexture.Apply();
+        Destroy(screenTexture);
 
         // Throws when no TextAsset by this name exists, because Load then returns null.
         byte[] dataToSave = Resources.Load<TextAsset>(imageName).bytes;
@@ -72,8 +73,8 @@ public class NativeShare : MonoBehaviour {
 
             //put image and string extra
             intentObject.Call<AndroidJavaObject>("setType", "text/plain");
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "ABC");
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "DEF");
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), ShareMessage + "\n" + url);
             // setType replaces the type set earlier, so the intent goes out as image/png.
             intentObject.Call<AndroidJavaObject>("setType", "image/png");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);

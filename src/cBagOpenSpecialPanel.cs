@@ -241,8 +241,9 @@ public class CBagOpenSpecialPanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Repeats the pet roll with the seed offset by type twice. It grants the result without
-	/// checking ownership, so no further rerolls happen.
+	/// Repeats the pet roll with the seed offset by type twice and one, so never with the first
+	/// roll's seed in the same millisecond. It grants the result without checking ownership, so no
+	/// further rerolls happen.
 	/// </summary>
 	public void SetPetItemOnSecondChance( int type )
 	{
@@ -250,7 +251,7 @@ public class CBagOpenSpecialPanel : MonoBehaviour {
 		int value = ( type / 2 ) + 1;
 		int idx = -1;
 		bool isSpecial = false;
-		UnityEngine.Random.InitState( DateTime.Now.Millisecond + type + type );
+		UnityEngine.Random.InitState( DateTime.Now.Millisecond + type + type + 1 );
 		int randomValue = UnityEngine.Random.Range( 0, 10000 );
 		if( randomValue < 3000 )
 		{

@@ -43,7 +43,8 @@ public class RoundTests
         Assert.Contains("ColourSpinner [colour 2]", game.Screen);
         game.Do("click ChangeButton");
         Assert.StartsWith("in the air, colour 0", game.Line("player"));
-        game.Do("land 1");
+        // a quick tap on the platform is no jump, whatever force the last jump had
+        game.Do("land 1", "tap");
         Assert.Equal(("1", "on platform 1"), (game.Line("ScoreText"), game.Line("player").Split(',')[0]));
         Assert.True(Index(game.Platforms.Last()) > last);
 

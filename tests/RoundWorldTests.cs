@@ -13,7 +13,9 @@ public class RoundWorldTests
     public void TheFloatingEnemyFollowsToThePlayersPlatformAndAttacks()
     {
         using var game = Start("Amateur");
-        Assert.StartsWith("Idle at (-6.0, 3.0)", game.Line("floating enemy"));
+        Assert.Equal("Idle at (-6.0, 3.0), its sound playing", game.Line("floating enemy"));
+        game.Do("key escape", "click EffectButton", "key escape");
+        Assert.Equal("Idle at (-6.0, 3.0)", game.Line("floating enemy"));
         game.Do("land 1", "wait 3");
         Assert.Equal(X(game.Line("player")), X(game.Line("floating enemy")), 1);
         game.Do("wait 3");
@@ -52,7 +54,8 @@ public class RoundWorldTests
         Assert.Contains("[share sheet \"Share Via\": ACTION_SEND, type text/plain, subject HELP !, stream -]", game.Screen);
         Assert.Contains("LETTERS : " + letters + " ", game.Screen);
         game.Do("click ShareButton", "wait 1");
-        Assert.Contains("type image/png, subject ABC, stream file://", game.Screen);
+        Assert.Contains("type image/png, subject Word Jump, stream file://", game.Screen);
+        Assert.Contains("[share text: Jump with me and find the hidden word! / https://example.com/word-jump]", game.Screen);
         string image = game.Screen.Split("stream file://")[1].Split(']')[0];
         Assert.True(File.Exists(image));
     }

@@ -25,7 +25,9 @@ public class TutorialTests
         game.Do("touch Checkpoint3");
         Assert.Equal(("1/1", 3), (game.Line("HowToPage"), game.Save.tutorialLevel));
         Assert.Contains("HowToPage4 [how to page 4]", game.Screen);
-        game.Do("click HowToOKButton", "land 1", "land 2", "pick 2");
+        game.Do("click HowToOKButton", "drag -200 -100", "land 1", "tap");
+        Assert.StartsWith("on platform 1", game.Line("player"));
+        game.Do("land 2", "pick 2");
         Assert.Equal(("50", "2"), (game.Line("GoldCount"), game.Line("ScoreText")));
         game.Do("fall");
         Assert.Equal("in the air, colour 0, at (3.0, 0.6)", game.Line("player"));
@@ -34,6 +36,7 @@ public class TutorialTests
         Assert.DoesNotContain("4c1", game.Line("platforms"));
         Finish(game);
         Assert.Contains("WonBag [bag ", game.Screen);
+        Assert.EndsWith("InputPanel, CorrectPanel", game.Line("open"));
         Assert.Equal((5, 1, true), (game.Save.colorItem, game.Save.bagCount, game.Save.isTutorialDone));
         game.Do("click CorrectOKButton", "key escape", "click HomeButton", "click QuitOKButton", "click PlayButton");
         Assert.Equal("AmateurLock, ProfessionalLock", game.Line("locked"));
