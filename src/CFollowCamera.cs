@@ -33,7 +33,7 @@ public class CFollowCamera : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if ((bool)_targetPlayer)
+		if (_targetPlayer)
 		{
 			Vector3 tempPos = new Vector3(_targetPlayer.position.x, _targetPlayer.position.y, transform.position.z);
 			transform.position = Vector3.Lerp(transform.position, tempPos + _offset, _smoothValue);

@@ -75,7 +75,7 @@ public class CFollowCameraT : MonoBehaviour
     }
 	void FixedUpdate()
 	{
-		if ((bool)_targetPlayer)
+		if (_targetPlayer)
 		{
 			Vector3 tempPos = new Vector3(_targetPlayer.position.x, _targetPlayer.position.y, transform.position.z);
 			// Here _smoothValue is a blend fraction per physics step: 0.1 closes a tenth of the

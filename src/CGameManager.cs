@@ -315,7 +315,7 @@ public class CGameManager : MonoBehaviour {
 		_effectSounds.EffectPlay(Sounds.Button);
 
 		itemKeyboardCount--;
-		_itemKeyboardText.text = (itemKeyboardCount).ToString();
+		_itemKeyboardText.text = itemKeyboardCount.ToString();
 		_inputPanel.SetActive(true);
 	}
 
@@ -571,7 +571,7 @@ public class CGameManager : MonoBehaviour {
 	{
 		itemKeyboardCount++;
 
-		_itemKeyboardText.text = (itemKeyboardCount).ToString();
+		_itemKeyboardText.text = itemKeyboardCount.ToString();
 	}
 
 	public void ItemGoldCountUp(int value) {
@@ -579,7 +579,7 @@ public class CGameManager : MonoBehaviour {
 			value = value * 2;
 
 		itemGold += value;
-		_itemGoldText.text = (itemGold).ToString();
+		_itemGoldText.text = itemGold.ToString();
 		CUser.user.UpGold(value);
 	}
 

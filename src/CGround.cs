@@ -25,7 +25,7 @@ public class CGround : MonoBehaviour {
     public GameObject[] clouds;
 
     private void Awake() {
-        isMoving = new bool();
+        isMoving = false;
     }
 
     /// <summary>

@@ -170,15 +170,15 @@ public class CMenuManager : MonoBehaviour
     public void SetGold()
     {
         //골드 UI
-        _goldText.text = (CUser.user).GetGold().ToString();
+        _goldText.text = CUser.user.GetGold().ToString();
     }
 
     public void SetItems()
     {
-        _goldItemText.text = (CUser.user).GetItem(0).ToString();
-        _policeItemText.text = (CUser.user).GetItem(1).ToString();
-        _fallItemText.text = (CUser.user).GetItem(2).ToString();
-        _colorItemText.text = (CUser.user).GetItem(3).ToString();
+        _goldItemText.text = CUser.user.GetItem(0).ToString();
+        _policeItemText.text = CUser.user.GetItem(1).ToString();
+        _fallItemText.text = CUser.user.GetItem(2).ToString();
+        _colorItemText.text = CUser.user.GetItem(3).ToString();
     }
 
     public void OnEquipItemButtonClick(int idx)
@@ -316,7 +316,7 @@ public class CMenuManager : MonoBehaviour
             }
         }
 
-        (CUser.user).UseItem(idx.ToArray());
+        CUser.user.UseItem(idx.ToArray());
     }
 
     //---------------------Pets-----------------------------------
@@ -400,14 +400,14 @@ public class CMenuManager : MonoBehaviour
 
     private void OnLoadPet()
     {
-        if ((CUser.user).GetEquipPetName() == string.Empty)
+        if (CUser.user.GetEquipPetName() == string.Empty)
         {
             SetPetImageAndIconEmpty();
             return;
         }
 
-        int currIdx = (CUser.user).GetEquipPetGroup();
-        int detailIdx = (CUser.user).GetEquipPetDetail();
+        int currIdx = CUser.user.GetEquipPetGroup();
+        int detailIdx = CUser.user.GetEquipPetDetail();
 
         SetPetImageAndIcon(currIdx, detailIdx);
     }

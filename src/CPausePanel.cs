@@ -32,7 +32,7 @@ public class CPausePanel : MonoBehaviour
     public void SetMusicButton()
     {
         //Sounds
-        bool isMusic = (CUser.user).GetMusicOnOff();
+        bool isMusic = CUser.user.GetMusicOnOff();
 
         if (isMusic == true)
         {
@@ -50,7 +50,7 @@ public class CPausePanel : MonoBehaviour
     public void SetEffecButton()
     {
         //Sounds
-        bool isEffect = (CUser.user).GetEffectOnOff();
+        bool isEffect = CUser.user.GetEffectOnOff();
 
         //이펙트 사운드 On/Off
         if (isEffect == true)
@@ -67,14 +67,14 @@ public class CPausePanel : MonoBehaviour
 
     public void OnMusicButtonClick()
     {
-        bool isMusic = (CUser.user).GetMusicOnOff();
+        bool isMusic = CUser.user.GetMusicOnOff();
 
         if (isMusic == true)
         {
             isMusic = false;
             _musicButtonText.text = "OFF";
             _musicButtonImage.color = new Color32(255, 118, 124, 255);
-            (CUser.user).SetMusicOnOff(isMusic);
+            CUser.user.SetMusicOnOff(isMusic);
             _bgmSounds.MusicUpdate();
         }
         else
@@ -82,7 +82,7 @@ public class CPausePanel : MonoBehaviour
             isMusic = true;
             _musicButtonText.text = "ON";
             _musicButtonImage.color = new Color32(133, 251, 192, 255);
-            (CUser.user).SetMusicOnOff(isMusic);
+            CUser.user.SetMusicOnOff(isMusic);
             _bgmSounds.MusicUpdate();
         }
     }
@@ -90,7 +90,7 @@ public class CPausePanel : MonoBehaviour
     public void OnEffectButtonClick()
     {
         _effectSounds.EffectPlay(Sounds.Button);
-        bool isEffect = (CUser.user).GetEffectOnOff();
+        bool isEffect = CUser.user.GetEffectOnOff();
 
         //이펙트 사운드 On/Off
         if (isEffect == true)
@@ -98,14 +98,14 @@ public class CPausePanel : MonoBehaviour
             isEffect = false;
             _effectButtonText.text = "OFF";
             _effectButtonImage.color = new Color32(255, 118, 124, 255);
-            (CUser.user).SetEffectOnOff(isEffect);
+            CUser.user.SetEffectOnOff(isEffect);
         }
         else
         {
             isEffect = true;
             _effectButtonText.text = "ON";
             _effectButtonImage.color = new Color32(133, 251, 192, 255);
-            (CUser.user).SetEffectOnOff(isEffect);
+            CUser.user.SetEffectOnOff(isEffect);
         }
     }
 

@@ -42,10 +42,10 @@ public class CPetImage : MonoBehaviour
 
     public void SetPet()
     {
-        string myPet = (CUser.user).GetEquipPetName();
+        string myPet = CUser.user.GetEquipPetName();
 
         //펫 일반, 펫 활성(장착된 펫), 펫 비활성
-        bool haved = (CUser.user).isPetKeep(currBttnIdx, _index);
+        bool haved = CUser.user.isPetKeep(currBttnIdx, _index);
 
         isHave = haved;
 

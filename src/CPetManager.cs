@@ -25,7 +25,7 @@ public class CPetManager : MonoBehaviour
 
     private void MakePet()
     {
-        if ((CUser.user).GetEquipPetName() == string.Empty)
+        if (CUser.user.GetEquipPetName() == string.Empty)
         {
             return;
         }
@@ -33,9 +33,9 @@ public class CPetManager : MonoBehaviour
         isPetOn = true;
 
         //펫 종류
-        int currIdx = (CUser.user).GetEquipPetGroup();
+        int currIdx = CUser.user.GetEquipPetGroup();
         //펫 종류의 세부
-        int detailIdx = (CUser.user).GetEquipPetDetail();
+        int detailIdx = CUser.user.GetEquipPetDetail();
 
         switch (currIdx)
         {

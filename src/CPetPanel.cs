@@ -89,13 +89,13 @@ public class CPetPanel : MonoBehaviour
         //누른 버튼의 펫이 이미 활성화 된 펫이라면 비활성화만 시키고 종료.
         if (_petImages[idx].isEnable == true)
         {
-            (CUser.user).SetEquipPetName(string.Empty, -1, -1);
+            CUser.user.SetEquipPetName(string.Empty, -1, -1);
             _petImages[idx].SetPet();
             _menuManager.SetPetImageAndIconEmpty();
             return;
         }
 
-        (CUser.user).SetEquipPetName(_petImages[idx].petName, _petImages[idx].currBttnIdx, idx);
+        CUser.user.SetEquipPetName(_petImages[idx].petName, _petImages[idx].currBttnIdx, idx);
         _menuManager.SetPetImageAndIcon(currIdx, idx);
 
         //모든 버튼을 비활성화.

@@ -74,7 +74,7 @@ public class CPlayer : MonoBehaviour {
         _spinImage.gameObject.SetActive(false);
         trajectoryPoints = new List<GameObject>();
         for (int i = 0; i < _numOfTrajectoryPoints; i++) {
-            GameObject point = Instantiate(_trajectoryPointPrefab) as GameObject;
+            GameObject point = Instantiate(_trajectoryPointPrefab);
             Renderer rend = point.GetComponent<Renderer>();
             rend.enabled = false;
             trajectoryPoints.Insert(i, point);
@@ -107,14 +107,14 @@ public class CPlayer : MonoBehaviour {
                 StopCoroutine("LandingCoroutine");
                 playerState = 1;
                 SpriteChange(playerState);
-                firstPoint = Camera.main.ScreenToWorldPoint((Vector3)Input.GetTouch(0).position);
+                firstPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 lastMousePos = firstPoint;
             }
             else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Stationary) {
                 if (!isPressed) {
                     return;
                 }
-                secondPoint = Camera.main.ScreenToWorldPoint((Vector3)Input.GetTouch(0).position);
+                secondPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 lastMousePos = secondPoint;
                 Vector3 force = GetForceFrom(firstPoint, secondPoint);
                 force = -force;

@@ -32,7 +32,7 @@ public class CPlayerFollowPos : MonoBehaviour {
     void MakeBackground() {
         for (int i = xIdx; i < xIdx + 6; ++i) {
             for (int j = yIdx; j < yIdx + 6; ++j) {
-                GameObject temp = Instantiate(_backgroundPrefab, new Vector3((i - 2) * 7.5f, (j - 3) * 7.5f, 0), Quaternion.identity) as GameObject;
+                GameObject temp = Instantiate(_backgroundPrefab, new Vector3((i - 2) * 7.5f, (j - 3) * 7.5f, 0), Quaternion.identity);
                 backgroundPrefabs.Add(temp);
             }
         }

@@ -73,7 +73,7 @@ public class CPlayerT : MonoBehaviour {
         _spinImage.gameObject.SetActive(false);
         trajectoryPoints = new List<GameObject>();
         for (int i = 0; i < _numOfTrajectoryPoints; i++) {
-            GameObject point = Instantiate(_trajectoryPointPrefab) as GameObject;
+            GameObject point = Instantiate(_trajectoryPointPrefab);
             point.GetComponent<Renderer>().enabled = false;
             trajectoryPoints.Insert(i, point);
         }
@@ -100,13 +100,13 @@ public class CPlayerT : MonoBehaviour {
                 StopCoroutine("LandingCoroutine");
                 playerState = 1;
                 SpriteChange(playerState);
-                firstPoint = Camera.main.ScreenToWorldPoint((Vector3)Input.GetTouch(0).position);
+                firstPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
             }
             else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Stationary) {
                 if (!isPressed) {
                     return;
                 }
-                secondPoint = Camera.main.ScreenToWorldPoint((Vector3)Input.GetTouch(0).position);
+                secondPoint = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 Vector3 force = GetForceFrom(firstPoint, secondPoint);
                 force = -force;
                 SetTrajectoryPoints(transform.position, force / _rBody.mass);
