@@ -165,10 +165,8 @@ public class CGameManager : MonoBehaviour {
 
 		List<char> list = new List<char>();
 
-		char c;
-		foreach (var item in CODE)
+		foreach (char c in CODE)
 		{
-			c = item;
 			list.Add(c);
 		}
 

@@ -247,10 +247,6 @@ public class CGroundSpecial : MonoBehaviour {
     }
 
     private float SpeedUp() {
-        float ret = 0;
-
-        ret = CGameManager.pastIdx / 100;
-
-        return ret;
+        return CGameManager.pastIdx / 100;
     }
 }

@@ -10,9 +10,7 @@ public class CUnityAdsManager : MonoBehaviour
 
     void Start()
     {
-        string gameId = string.Empty;
-
-        gameId = _androidGameId;
+        string gameId = _androidGameId;
 
         if(Advertisement.isSupported)
         {

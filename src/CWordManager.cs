@@ -52,10 +52,9 @@ public class CWordManager : MonoBehaviour
         wordsNormal = new List<string>();
         wordsHard = new List<string>();
 
-        List<Dictionary<string, object>> databaseData = new List<Dictionary<string, object>>();
         // Each row comes back as a map from column name to value. A row that lacks the column
         // named below throws KeyNotFoundException.
-        databaseData = CSVReader.Read("words");
+        List<Dictionary<string, object>> databaseData = CSVReader.Read("words");
 
         for (int i = 0; i < databaseData.Count; ++i)
             wordsEasy.Add(databaseData[i]["easy"].ToString());
