@@ -20,7 +20,7 @@ public class CBag : MonoBehaviour
     public int bagIndex;
     public int bagType;
 
-    private TimeSpan diff1;
+    private TimeSpan diff;
 
     public CEffectSounds _effectSounds;
 
@@ -68,22 +68,22 @@ public class CBag : MonoBehaviour
     {
         while (true)
         {
-            diff1 = tempTime.Subtract(DateTime.Now);
+            diff = tempTime.Subtract(DateTime.Now);
 
-            if(diff1.TotalSeconds < 0)
+            if(diff.TotalSeconds < 0)
             {
                 isBagTimeDone = true;
                 break;
             }
             if (isBagOenPanelOpen)
             {
-                _countDownText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", diff1.Hours, diff1.Minutes, diff1.Seconds);
+                _countDownText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", diff.Hours, diff.Minutes, diff.Seconds);
                 _bagOpenPanelScript._remainTimeText.text = _countDownText.text;
-                _bagOpenPanelScript.SetButtonText((int)diff1.TotalMinutes);
+                _bagOpenPanelScript.SetButtonText((int)diff.TotalMinutes);
             }
             else
             {
-                _countDownText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", diff1.Hours, diff1.Minutes, diff1.Seconds);
+                _countDownText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", diff.Hours, diff.Minutes, diff.Seconds);
             }
 
             yield return new WaitForSeconds(1f);
@@ -107,7 +107,7 @@ public class CBag : MonoBehaviour
         _bagOpenPanelScript._bagImage.sprite = this._bagImage.sprite;
         _bagOpenPanelScript._bag = this;
 
-        _bagOpenPanelScript.SetButtonText((int)diff1.TotalMinutes);
+        _bagOpenPanelScript.SetButtonText((int)diff.TotalMinutes);
 
         isBagOenPanelOpen = true;
 

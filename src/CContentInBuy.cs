@@ -17,7 +17,7 @@ public class CContentInBuy : MonoBehaviour {
 
 	public int weeklyIndex;
 
-	private System.TimeSpan diff1;
+	private System.TimeSpan diff;
 	// Use this for initialization
 	void OnEnable () {
 		_purchaseButton.gameObject.SetActive( false );
@@ -52,9 +52,9 @@ public class CContentInBuy : MonoBehaviour {
 		while( true )
 		{
 
-			diff1 = tempTime.Subtract( System.DateTime.Now );
+			diff = tempTime.Subtract( System.DateTime.Now );
 
-			if( diff1.TotalSeconds < 0 )
+			if( diff.TotalSeconds < 0 )
 			{
 				break;
 			}
@@ -62,10 +62,10 @@ public class CContentInBuy : MonoBehaviour {
 			// Updates once a second. Example: 1 day, 3 h, 5 min and 9 s shows as "1 DAYS" then
 			// "03:05:09".
 			_informText.text = string.Format( "{0:D1} DAYS\n {1:D2}:{2:D2}:{3:D2}",
-												diff1.Days,
-												diff1.Hours,
-												diff1.Minutes,
-												diff1.Seconds 
+												diff.Days,
+												diff.Hours,
+												diff.Minutes,
+												diff.Seconds 
 												);
 			
 			yield return new WaitForSeconds(1.0f);

@@ -160,22 +160,22 @@ public class CGameManagerT : MonoBehaviour
     {
         Debug.Log("W O R D : " + characters);
         CODE = characters;
-        List<char> vs = new List<char>();
+        List<char> letters = new List<char>();
         foreach (var c in CODE)
         {
-            vs.Add(c);
+            letters.Add(c);
         }
-        var count = vs.Count;
+        var count = letters.Count;
         System.Random random = new System.Random();
         while (count > 1)
         {
             int randomValue = random.Next(0, count) % count;
             count--;
-            var obj = vs[randomValue];
-            vs[randomValue] = vs[count];
-            vs[count] = obj;
+            var letter = letters[randomValue];
+            letters[randomValue] = letters[count];
+            letters[count] = letter;
         }
-        _letterPanel.SetLetter(vs);
+        _letterPanel.SetLetter(letters);
         _hintPanel.SetImageOn();
     }
 

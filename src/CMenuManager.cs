@@ -274,7 +274,7 @@ public class CMenuManager : MonoBehaviour
                 break;
         }
 
-        SetInfoTestStrings();
+        SetInfoTextStrings();
     }
 
     public void OnGoldPlusButtonClick()
@@ -285,7 +285,7 @@ public class CMenuManager : MonoBehaviour
         _shopPanel.GetComponent<CShopPanel>().OnGoldPlus();
     }
 
-    private void SetInfoTestStrings()
+    private void SetInfoTextStrings()
     {
         string message = string.Empty;
 

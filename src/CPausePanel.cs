@@ -26,7 +26,7 @@ public class CPausePanel : MonoBehaviour
     void Start()
     {
         SetMusicButton();
-        SetEffecButton();
+        SetEffectButton();
     }
 
     public void SetMusicButton()
@@ -47,7 +47,7 @@ public class CPausePanel : MonoBehaviour
 
     }
 
-    public void SetEffecButton()
+    public void SetEffectButton()
     {
         //Sounds
         bool isEffect = CUser.user.GetEffectOnOff();

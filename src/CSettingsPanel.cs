@@ -22,7 +22,7 @@ public class CSettingsPanel : MonoBehaviour
         _creditsPanel.SetActive(false);
 
         SetMusicButton();
-        SetEffecButton();
+        SetEffectButton();
     }
 
     public void SetMusicButton()
@@ -41,7 +41,7 @@ public class CSettingsPanel : MonoBehaviour
         }
     }
 
-    public void SetEffecButton()
+    public void SetEffectButton()
     {
         bool isOn = CUser.user.GetEffectOnOff();
 
