@@ -66,7 +66,7 @@ public class CBagOpenSpecialPanel : MonoBehaviour {
 		// Reseeds from the current millisecond plus the type, which also changes every later
 		// Random call in the game.
 		UnityEngine.Random.InitState( DateTime.Now.Millisecond + type );
-		int value = 1;
+		int value = SECOND_ITEM;
 		int idx = UnityEngine.Random.Range( 0, 4 );
 		_itemImages[2].sprite = _itemSprites[ idx ];
 		_itemTexts[2].text = "x " + value;

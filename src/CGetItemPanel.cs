@@ -34,82 +34,82 @@ public class CGetItemPanel : MonoBehaviour
         switch (temp)
         {
             case 'A':
-                tempValue = 0;
+                tempValue = (int)Alphabet.Alphabet_A;
                 break;
             case 'B':
-                tempValue = 1;
+                tempValue = (int)Alphabet.Alphabet_B;
                 break;
             case 'C':
-                tempValue = 2;
+                tempValue = (int)Alphabet.Alphabet_C;
                 break;
             case 'D':
-                tempValue = 3;
+                tempValue = (int)Alphabet.Alphabet_D;
                 break;
             case 'E':
-                tempValue = 4;
+                tempValue = (int)Alphabet.Alphabet_E;
                 break;
             case 'F':
-                tempValue = 5;
+                tempValue = (int)Alphabet.Alphabet_F;
                 break;
             case 'G':
-                tempValue = 6;
+                tempValue = (int)Alphabet.Alphabet_G;
                 break;
             case 'H':
-                tempValue = 7;
+                tempValue = (int)Alphabet.Alphabet_H;
                 break;
             case 'I':
-                tempValue = 8;
+                tempValue = (int)Alphabet.Alphabet_I;
                 break;
             case 'J':
-                tempValue = 9;
+                tempValue = (int)Alphabet.Alphabet_J;
                 break;
             case 'K':
-                tempValue = 10;
+                tempValue = (int)Alphabet.Alphabet_K;
                 break;
             case 'L':
-                tempValue = 11;
+                tempValue = (int)Alphabet.Alphabet_L;
                 break;
             case 'M':
-                tempValue = 12;
+                tempValue = (int)Alphabet.Alphabet_M;
                 break;
             case 'N':
-                tempValue = 13;
+                tempValue = (int)Alphabet.Alphabet_N;
                 break;
             case 'O':
-                tempValue = 14;
+                tempValue = (int)Alphabet.Alphabet_O;
                 break;
             case 'P':
-                tempValue = 15;
+                tempValue = (int)Alphabet.Alphabet_P;
                 break;
             case 'Q':
-                tempValue = 16;
+                tempValue = (int)Alphabet.Alphabet_Q;
                 break;
             case 'R':
-                tempValue = 17;
+                tempValue = (int)Alphabet.Alphabet_R;
                 break;
             case 'S':
-                tempValue = 18;
+                tempValue = (int)Alphabet.Alphabet_S;
                 break;
             case 'T':
-                tempValue = 19;
+                tempValue = (int)Alphabet.Alphabet_T;
                 break;
             case 'U':
-                tempValue = 20;
+                tempValue = (int)Alphabet.Alphabet_U;
                 break;
             case 'V':
-                tempValue = 21;
+                tempValue = (int)Alphabet.Alphabet_V;
                 break;
             case 'W':
-                tempValue = 22;
+                tempValue = (int)Alphabet.Alphabet_W;
                 break;
             case 'X':
-                tempValue = 23;
+                tempValue = (int)Alphabet.Alphabet_X;
                 break;
             case 'Y':
-                tempValue = 24;
+                tempValue = (int)Alphabet.Alphabet_Y;
                 break;
             case 'Z':
-                tempValue = 25;
+                tempValue = (int)Alphabet.Alphabet_Z;
                 break;
         }
 
